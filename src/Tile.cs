@@ -114,6 +114,7 @@ public class Tile : MonoBehaviour
         }
 
         obstaclesStartDisabled = false;
+        hasBeenCrossed = false;
 
         // The scale reset undoes AddRoadTile's mirroring before the tile goes back to the pool.
         transform.localScale = Vector3.one;
