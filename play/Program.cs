@@ -91,7 +91,8 @@ public class Host
 		EngineHost.Frame();
 	}
 
-	/// <summary>Holds the mouse on the left or right half of the screen for some frames.</summary>
+	/// <summary>Holds the mouse on the left or right half of the screen for some frames, then
+	/// releases it for one.</summary>
 	public void Hold(bool left, int frames)
 	{
 		Input.mousePosition = new Vector3(left ? Screen.width / 4 : Screen.width * 3 / 4, Screen.height / 2, 0);
@@ -99,6 +100,7 @@ public class Host
 		Frames(frames);
 		Input.SetMouseButton(false);
 		Input.mousePosition = new Vector3(Screen.width / 2, Screen.height / 2, 0);
+		EngineHost.Frame();
 	}
 
 	public void Key(KeyCode key, int frames)
@@ -106,6 +108,7 @@ public class Host
 		Input.SetKey(key, true);
 		Frames(frames);
 		Input.SetKey(key, false);
+		EngineHost.Frame();
 	}
 
 	/// <summary>The nearest active object with a collider whose name has word touches the
@@ -136,10 +139,17 @@ public class Host
 			PopupManager.Instance.ShowPopup(id);
 	}
 
-	/// <summary>An active object by its name, or by its name with Unity's "(Clone)" suffix.</summary>
+	/// <summary>The newest active object (the top one, as popups stack) by its name, or by its name
+	/// with Unity's "(Clone)" suffix; a path such as OptionsPopup/TitleLabel names a child.</summary>
 	public static GameObject Find(string name)
 	{
-		GameObject g = GameObject.Find(name) ?? GameObject.Find(name + "(Clone)");
+		string[] path = name.Split('/');
+		GameObject g = EngineHost.AllObjects.LastOrDefault(o => o.activeInHierarchy && (o.name == path[0] || o.name == path[0] + "(Clone)"));
+		for (int i = 1; g && i < path.Length; i++)
+		{
+			Transform child = g.transform.Find(path[i]);
+			g = child && child.gameObject.activeInHierarchy ? child.gameObject : null;
+		}
 		if (!g) throw new ArgumentException("no active object " + name);
 		return g;
 	}

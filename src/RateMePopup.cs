@@ -42,10 +42,10 @@ public class RateMePopup : BasePopup {
 
     public override void Show() {
         StringTable.ReplaceTextsInChildren(gameObject);
-        base.Show();
         // After the prompt has been shown numberOfTimesBeforeShowNeverButton times (default 3),
-        // the yes/no buttons are replaced by a never button.
+        // the yes/no buttons are replaced by a never button; checked before this showing counts.
         EnableNeverButton();
+        base.Show();
 
         // Stars are reset to the default on each show.
         MarkStars(initialNumberOfSelectedStars);

@@ -104,6 +104,18 @@ public class ScreensManager : Singleton <ScreensManager>
 		currentScreen.EnableInput();
 	}
 
+    void Update()
+    {
+        // The back key goes to the top popup, else to the current screen.
+        if( Input.GetKeyDown( KeyCode.Escape ) )
+        {
+            if( Singleton<PopupManager>.Instance.CurrentPopup != null )
+                Singleton<PopupManager>.Instance.CurrentPopup.OnClickBackButton();
+            else
+                currentScreen.OnClickBackButton();
+        }
+    }
+
     public void OnChangeLanguage()
     {
         foreach(var screen in screens)

@@ -31,6 +31,17 @@ public abstract class GameTest
 	protected static GameObject Car { get { return DriveManager.Instance.Car; } }
 	protected static bool Sent(string analyticsEvent) { return Analytics.Events.Any(e => e.Key == analyticsEvent); }
 
+	/// <summary>What a host command prints.</summary>
+	protected string Output(string command)
+	{
+		System.IO.TextWriter console = System.Console.Out;
+		System.IO.StringWriter output = new System.IO.StringWriter();
+		System.Console.SetOut(output);
+		try { host.Run(command); }
+		finally { System.Console.SetOut(console); }
+		return output.ToString();
+	}
+
 	/// <summary>Starts a run from the menu and drives for the given seconds.</summary>
 	protected void StartRun(float seconds = 3)
 	{
