@@ -14,7 +14,7 @@ public class Host
 	{
 		Host host = new Host(args.Length > 0 ? args[0] : "game");
 		string line;
-		while ((line = Console.ReadLine()) != null)
+		while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
 			host.Run(line);
 		host.Run("quit");
 	}
