@@ -23,14 +23,14 @@ public class Host
 	{
 		EngineHost.Clear();
 		Input.mousePosition = new Vector3(Screen.width / 2, Screen.height / 2, 0);
-		if (scene == "minigame") EngineHost.LoadScene(Examples.BuildMinigame);
-		else if (scene == "lanteno") Examples.RunLanteNo(this);
-		else
+		if (scene == "lanteno")
 		{
-			EngineHost.LoadScene(GameScene.Build);
-			// Unity shows the scene's first frame at once.
-			EngineHost.Frame();
+			Examples.RunLanteNo(this);
+			return;
 		}
+		EngineHost.LoadScene(scene == "minigame" ? (Action)Examples.BuildMinigame : GameScene.Build);
+		// Unity shows the scene's first frame at once.
+		EngineHost.Frame();
 	}
 
 	/// <summary>Runs one typed command; a wrong line prints an error and play goes on.</summary>
