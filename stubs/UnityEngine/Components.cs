@@ -13,14 +13,11 @@ namespace UnityEngine
 	{
 		public Vector3 velocity;
 		public bool isKinematic;
-		public float mass = 1f;
-		public bool useGravity = true;
 
 		// Motion is not integrated: a force only changes the velocity.
 		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
 		{
-			if (mode == ForceMode.VelocityChange) velocity += force;
-			else if (mode == ForceMode.Impulse) velocity += force / mass;
+			if (mode == ForceMode.VelocityChange || mode == ForceMode.Impulse) velocity += force;
 		}
 	}
 
@@ -42,8 +39,6 @@ namespace UnityEngine
 			}
 		}
 	}
-
-	public class BoxCollider : Collider { }
 
 	public class Collision
 	{
@@ -123,7 +118,6 @@ namespace UnityEngine
 						gameObject.SendMessage(e.function, e.argument, SendMessageOptions.DontRequireReceiver);
 				});
 		}
-		public void ResetTrigger(string name) { triggers.Remove(name); }
 	}
 
 	public class ParticleSystem : Component
@@ -137,7 +131,6 @@ namespace UnityEngine
 	public class Shader : Object
 	{
 		public Shader(string name) { this.name = name; }
-		public static Shader Find(string name) { return new Shader(name); }
 	}
 
 	public class Texture : Object
@@ -168,8 +161,6 @@ namespace UnityEngine
 		}
 	}
 
-	public class MeshRenderer : Renderer { }
-
 	public class SpriteRenderer : Renderer
 	{
 		public Color color = Color.white;
@@ -179,7 +170,6 @@ namespace UnityEngine
 	{
 		public float spatialBlend;
 		public float pitch = 1f;
-		public float volume = 1f;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }

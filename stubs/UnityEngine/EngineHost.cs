@@ -118,11 +118,7 @@ namespace UnityEngine
 		}
 		internal static void Cancel(Object owner, string name)
 		{
-			timers.RemoveAll(t => t.owner == owner && (name == null || t.name == name));
-		}
-		internal static bool IsScheduled(Object owner, string name)
-		{
-			return timers.Any(t => t.owner == owner && t.name == name);
+			timers.RemoveAll(t => t.owner == owner && t.name == name);
 		}
 
 		static readonly Dictionary<(Type, string), MethodInfo[]> methodCache = new Dictionary<(Type, string), MethodInfo[]>();

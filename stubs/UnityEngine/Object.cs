@@ -32,9 +32,7 @@ namespace UnityEngine
 		public override string ToString() { return name; }
 
 		public static void Destroy(Object obj) { EngineHost.Destroy(obj); }
-		public static void Destroy(Object obj, float delay) { EngineHost.Destroy(obj); }
 		public static void DestroyObject(Object obj) { EngineHost.Destroy(obj); }
-		public static void DestroyImmediate(Object obj) { EngineHost.Destroy(obj); }
 		// One scene only: nothing is unloaded.
 		public static void DontDestroyOnLoad(Object target) { }
 
@@ -78,7 +76,6 @@ namespace UnityEngine
 		{
 			get { return active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
 		}
-		public bool CompareTag(string t) { return tag == t; }
 
 		public void SetActive(bool value)
 		{
@@ -173,9 +170,6 @@ namespace UnityEngine
 			EngineHost.Schedule(this, methodName, time, () => EngineHost.Call(this, methodName, null, false));
 		}
 		public void CancelInvoke(string methodName) { EngineHost.Cancel(this, methodName); }
-		public void CancelInvoke() { EngineHost.Cancel(this, null); }
-		public bool IsInvoking(string methodName) { return EngineHost.IsScheduled(this, methodName); }
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class Transform : Component, IEnumerable
@@ -229,14 +223,8 @@ namespace UnityEngine
 			get { return parentTransform == null ? localRotation : parentTransform.rotation * localRotation; }
 			set { localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
 		}
-		public Vector3 lossyScale
-		{
-			get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); }
-		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 
 		public int childCount { get { return children.Count; } }
@@ -244,7 +232,6 @@ namespace UnityEngine
 		public Transform FindChild(string childName) { return Find(childName); }
 		public Transform Find(string childName) { return children.FirstOrDefault(c => c.name == childName); }
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
-		public void Translate(Vector3 translation) { position += translation; }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }

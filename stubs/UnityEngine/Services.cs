@@ -15,27 +15,21 @@ namespace UnityEngine
 		public static float unscaledDeltaTime { get; private set; }
 		public static float fixedDeltaTime = 0.02f;
 		public static float time { get; private set; }
-		public static float unscaledTime { get; private set; }
-		public static float realtimeSinceStartup { get { return unscaledTime; } }
-		public static int frameCount { get; private set; }
 
 		internal static void Advance(float step)
 		{
 			unscaledDeltaTime = step;
 			deltaTime = step * timeScale;
 			time += deltaTime;
-			unscaledTime += step;
-			frameCount++;
 		}
 		internal static void Reset()
 		{
 			timeScale = 1f;
-			deltaTime = unscaledDeltaTime = time = unscaledTime = 0;
-			frameCount = 0;
+			deltaTime = unscaledDeltaTime = time = 0;
 		}
 	}
 
-	public enum KeyCode { None, A, D, W, S, Return, Escape, Space, LeftArrow, RightArrow }
+	public enum KeyCode { None, A, D, Return, Escape }
 
 	/// <summary>The host sets what is held; the down and up edges are worked out each frame.</summary>
 	public static class Input
@@ -69,7 +63,6 @@ namespace UnityEngine
 		public static bool GetKeyUp(KeyCode key) { return !now.Contains(key) && before.Contains(key); }
 		public static bool GetMouseButton(int button) { return button == 0 && mouseNow; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && mouseNow && !mouseBefore; }
-		public static bool GetMouseButtonUp(int button) { return button == 0 && !mouseNow && mouseBefore; }
 	}
 
 	public static class Screen
@@ -81,18 +74,14 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine("[log] " + message); }
-		public static void LogWarning(object message) { Console.WriteLine("[warning] " + message); }
 		public static void LogError(object message) { Console.WriteLine("[error] " + message); }
 	}
 
-	public enum SystemLanguage { English, Portuguese, Spanish, Unknown }
-
-	public enum RuntimePlatform { Android, IPhonePlayer, LinuxPlayer }
+	public enum SystemLanguage { English, Portuguese }
 
 	public static class Application
 	{
 		public static SystemLanguage systemLanguage = SystemLanguage.English;
-		public static RuntimePlatform platform = RuntimePlatform.Android;
 
 		/// <summary>A folder "PersistentData" beside the running program, made on first use.</summary>
 		public static string persistentDataPath
@@ -106,7 +95,6 @@ namespace UnityEngine
 		}
 
 		public static void OpenURL(string url) { Console.WriteLine("[url] " + url); }
-		public static void Quit() { }
 	}
 
 	/// <summary>Kept in a text file in persistentDataPath, so progress lasts from one run to the next.</summary>
