@@ -11,29 +11,29 @@ public static class PlayerStatus
 	#region COINS
 	public static int GetCoins()
 	{
-		return GetInt(GameConstants.COINS_SAVE_NAME, 0);
+		return PlayerPrefs.GetInt(GameConstants.COINS_SAVE_NAME, 0);
 	}
 
 	public static void IncreaseCoins(int amount)
 	{
-		SetInt(GameConstants.COINS_SAVE_NAME, GetCoins() + amount);
+		PlayerPrefs.SetInt(GameConstants.COINS_SAVE_NAME, GetCoins() + amount);
 	}
 
 	public static void DecreaseCoins(int amount)
 	{
-		SetInt(GameConstants.COINS_SAVE_NAME, GetCoins() - amount);
+		PlayerPrefs.SetInt(GameConstants.COINS_SAVE_NAME, GetCoins() - amount);
 	}
 	#endregion
 
 	#region SCORE
 	public static int GetHiScore()
 	{
-		return GetInt(GameConstants.SCORE_SAVE_NAME, 0);
+		return PlayerPrefs.GetInt(GameConstants.SCORE_SAVE_NAME, 0);
 	}
 
 	public static void SetHiScore(int score)
 	{
-		SetInt(GameConstants.SCORE_SAVE_NAME, score);
+		PlayerPrefs.SetInt(GameConstants.SCORE_SAVE_NAME, score);
 	}
 
 	/// <summary>
@@ -41,36 +41,36 @@ public static class PlayerStatus
 	/// </summary>
 	public static void SetLastHiScore()
 	{
-		SetInt(GameConstants.LAST_SCORE_SAVE_NAME, GetHiScore());
+		PlayerPrefs.SetInt(GameConstants.LAST_SCORE_SAVE_NAME, GetHiScore());
 	}
 
 	public static int GetLastHiScore()
 	{
-		return GetInt(GameConstants.LAST_SCORE_SAVE_NAME, 0);
+		return PlayerPrefs.GetInt(GameConstants.LAST_SCORE_SAVE_NAME, 0);
 	}
 	#endregion
 
 	#region OPTIONS
 	public static bool IsSFXEnabled()
 	{
-		return GetInt(GameConstants.SFX_STATE_SAVE_NAME, 1) == 1;
+		return PlayerPrefs.GetInt(GameConstants.SFX_STATE_SAVE_NAME, 1) == 1;
 	}
 
 	public static bool IsDeathModeEnabled()
 	{
-		return GetInt(GameConstants.DEATH_MODE_SAVE_NAME, 0) == 1;
+		return PlayerPrefs.GetInt(GameConstants.DEATH_MODE_SAVE_NAME, 0) == 1;
 	}
 	#endregion
 
 	#region CARS
 	public static CarId GetLastPlayedCar()
 	{
-		return (CarId)GetInt(GameConstants.LAST_PLAYED_CAR_SAVE_NAME, 0);
+		return (CarId)PlayerPrefs.GetInt(GameConstants.LAST_PLAYED_CAR_SAVE_NAME, 0);
 	}
 
 	public static void SaveLastPlayedCar(int carId)
 	{
-		SetInt(GameConstants.LAST_PLAYED_CAR_SAVE_NAME, carId);
+		PlayerPrefs.SetInt(GameConstants.LAST_PLAYED_CAR_SAVE_NAME, carId);
 	}
 
 	/// <summary>
@@ -109,41 +109,41 @@ public static class PlayerStatus
 
 	public static void SetGotNewCar(bool gotNewCar)
 	{
-		SetInt(GameConstants.GOT_NEW_CAR_SAVE_NAME, gotNewCar ? 1 : 0);
+		PlayerPrefs.SetInt(GameConstants.GOT_NEW_CAR_SAVE_NAME, gotNewCar ? 1 : 0);
 	}
 
 	public static bool GotNewCar()
 	{
-		return GetInt(GameConstants.GOT_NEW_CAR_SAVE_NAME, 0) == 1;
+		return PlayerPrefs.GetInt(GameConstants.GOT_NEW_CAR_SAVE_NAME, 0) == 1;
 	}
 	#endregion
 
 	#region RATE_ME
 	public static int RateMePopupDisplayedTimes()
 	{
-		return GetInt(GameConstants.RATE_ME_POPUP_DISPLAYED_TIMES, 0);
+		return PlayerPrefs.GetInt(GameConstants.RATE_ME_POPUP_DISPLAYED_TIMES, 0);
 	}
 
 	public static void IncreaseNumberOfRateMePopupShownTimes()
 	{
-		SetInt(GameConstants.RATE_ME_POPUP_DISPLAYED_TIMES, RateMePopupDisplayedTimes() + 1);
+		PlayerPrefs.SetInt(GameConstants.RATE_ME_POPUP_DISPLAYED_TIMES, RateMePopupDisplayedTimes() + 1);
 	}
 
 	public static void SetIfShouldShowRateMePopup(bool shouldShow)
 	{
-		SetInt(GameConstants.SHOULD_SHOW_RATE_ME_POPUP, shouldShow ? 1 : 0);
+		PlayerPrefs.SetInt(GameConstants.SHOULD_SHOW_RATE_ME_POPUP, shouldShow ? 1 : 0);
 	}
 
 	public static bool ShouldShowRateMePopup()
 	{
-		return GetInt(GameConstants.SHOULD_SHOW_RATE_ME_POPUP, 1) == 1;
+		return PlayerPrefs.GetInt(GameConstants.SHOULD_SHOW_RATE_ME_POPUP, 1) == 1;
 	}
 	#endregion
 
 	#region TIMES
 	public static void SaveLastReplayPopupTime()
 	{
-		SetString(GameConstants.LAST_REPLAY_POPUP_TIME, DateTime.Now.ToString("o"));
+		PlayerPrefs.SetString(GameConstants.LAST_REPLAY_POPUP_TIME, DateTime.Now.ToString("o"));
 	}
 
 	/// <summary>
@@ -151,7 +151,7 @@ public static class PlayerStatus
 	/// </summary>
 	public static string GetLastPrizeTime()
 	{
-		return GetString(GameConstants.LAST_PRIZE_TIME_MS, "0");
+		return PlayerPrefs.GetString(GameConstants.LAST_PRIZE_TIME_MS, "0");
 	}
 
 	/// <summary>
@@ -159,37 +159,17 @@ public static class PlayerStatus
 	/// </summary>
 	public static string GetNextPrizeTime()
 	{
-		return GetString(GameConstants.NEXT_PRIZE_TIME_MS, "0");
+		return PlayerPrefs.GetString(GameConstants.NEXT_PRIZE_TIME_MS, "0");
 	}
 
 	public static void SavePrizeTimes(DateTime now, DateTime next)
 	{
-		SetString(GameConstants.LAST_PRIZE_TIME_MS, new DateTimeOffset(now).ToUnixTimeMilliseconds().ToString());
-		SetString(GameConstants.NEXT_PRIZE_TIME_MS, next.ToString("o"));
+		PlayerPrefs.SetString(GameConstants.LAST_PRIZE_TIME_MS, new DateTimeOffset(now).ToUnixTimeMilliseconds().ToString());
+		PlayerPrefs.SetString(GameConstants.NEXT_PRIZE_TIME_MS, next.ToString("o"));
 	}
 	#endregion
 
 	#region PREFS
-	private static int GetInt(string key, int defaultValue)
-	{
-		return PlayerPrefs.HasKey(key) ? PlayerPrefs.GetInt(key) : defaultValue;
-	}
-
-	private static void SetInt(string key, int value)
-	{
-		PlayerPrefs.SetInt(key, value);
-	}
-
-	private static string GetString(string key, string defaultValue)
-	{
-		return PlayerPrefs.HasKey(key) ? PlayerPrefs.GetString(key) : defaultValue;
-	}
-
-	private static void SetString(string key, string value)
-	{
-		PlayerPrefs.SetString(key, value);
-	}
-
 	private static List<int> GetIntList(string key, List<int> defaultValue)
 	{
 		if(!PlayerPrefs.HasKey(key))
@@ -211,7 +191,7 @@ public static class PlayerStatus
 
 	private static void SetIntList(string key, List<int> list)
 	{
-		SetString(key, string.Join(",", list));
+		PlayerPrefs.SetString(key, string.Join(",", list));
 	}
 	#endregion
 }

@@ -3,50 +3,35 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Localized texts from Resources/Strings.txt: tab-separated lines KEY, English, Portuguese
-/// (empty lines and lines starting with # are skipped). Only English and Portuguese are
-/// supported; any other language shows English.
+/// (empty lines and lines starting with # are skipped). Any language but Portuguese shows English.
 /// </summary>
 public static class StringTable
 {
 	private const string TABLE_RESOURCE_NAME = "Strings";
 
-	/// <summary>
-	/// The key a label showed and the text it was given for it, so the label can be replaced again
-	/// after a language change unless code has written another text in it since.
-	/// </summary>
-	private class LabelKey
-	{
-		public string key;
-		public string shownText;
-	}
-
 	private static Dictionary<string, string[]> table;
-	private static Dictionary<tk2dTextMesh, LabelKey> replacedLabels = new Dictionary<tk2dTextMesh, LabelKey>(ReferenceEqualityComparer.Instance);
 
-	// Set only by SetLanguage without saving; it then wins over the saved language.
-	private static bool hasUnsavedLanguage;
-	private static SystemLanguage unsavedLanguage;
+	/// <summary>
+	/// The key each replaced label shows, so the label is replaced again after a language change.
+	/// </summary>
+	private static Dictionary<tk2dTextMesh, string> labelKeys = new Dictionary<tk2dTextMesh, string>(ReferenceEqualityComparer.Instance);
+
+	// Set by SetLanguage without saving; it then wins over the saved language.
+	private static SystemLanguage? unsavedLanguage;
 
 	/// <summary>
 	/// The language set without saving, else the saved one, else the device's.
 	/// </summary>
-	public static SystemLanguage CurrentLanguage
+	private static SystemLanguage CurrentLanguage
 	{
 		get
 		{
-			if(hasUnsavedLanguage)
+			if(unsavedLanguage.HasValue)
 			{
-				return unsavedLanguage;
+				return unsavedLanguage.Value;
 			}
-
-			SystemLanguage savedLanguage;
-			if(PlayerPrefs.HasKey(GameConstants.LANGUAGE_SAVE_NAME) &&
-				System.Enum.TryParse(PlayerPrefs.GetString(GameConstants.LANGUAGE_SAVE_NAME), out savedLanguage))
-			{
-				return SupportedLanguage(savedLanguage);
-			}
-
-			return SupportedLanguage(Application.systemLanguage);
+			string language = PlayerPrefs.GetString(GameConstants.LANGUAGE_SAVE_NAME, Application.systemLanguage.ToString());
+			return language == SystemLanguage.Portuguese.ToString() ? SystemLanguage.Portuguese : SystemLanguage.English;
 		}
 	}
 
@@ -55,17 +40,10 @@ public static class StringTable
 	/// </summary>
 	public static void SetLanguage(SystemLanguage language, bool save)
 	{
-		language = SupportedLanguage(language);
-
+		unsavedLanguage = save ? (SystemLanguage?)null : language;
 		if(save)
 		{
-			hasUnsavedLanguage = false;
 			PlayerPrefs.SetString(GameConstants.LANGUAGE_SAVE_NAME, language.ToString());
-		}
-		else
-		{
-			hasUnsavedLanguage = true;
-			unsavedLanguage = language;
 		}
 	}
 
@@ -79,13 +57,7 @@ public static class StringTable
 		{
 			return key;
 		}
-
-		int column = CurrentLanguage == SystemLanguage.Portuguese ? 1 : 0;
-		if(column < texts.Length && !string.IsNullOrEmpty(texts[column]))
-		{
-			return texts[column];
-		}
-		return texts[0];
+		return texts[CurrentLanguage == SystemLanguage.Portuguese ? 1 : 0];
 	}
 
 	/// <summary>
@@ -114,30 +86,15 @@ public static class StringTable
 
 	private static void ReplaceText(tk2dTextMesh label)
 	{
-		string text = label.text;
-		LabelKey labelKey;
-		replacedLabels.TryGetValue(label, out labelKey);
-
-		if(text != null && Table.ContainsKey(text))
+		string key = label.text;
+		// A label showing its key's text in either language is replaced again; one given another
+		// text by code since is left alone.
+		if(!Table.ContainsKey(key) && !(labelKeys.TryGetValue(label, out key) && System.Array.IndexOf(Table[key], label.text) >= 0))
 		{
-			labelKey = new LabelKey();
-			labelKey.key = text;
-		}
-		else if(labelKey == null || labelKey.shownText != text)
-		{
-			// Not a key, and not the text put there for one: the label is left alone.
-			replacedLabels.Remove(label);
 			return;
 		}
-
-		labelKey.shownText = GetText(labelKey.key);
-		label.text = labelKey.shownText;
-		replacedLabels[label] = labelKey;
-	}
-
-	private static SystemLanguage SupportedLanguage(SystemLanguage language)
-	{
-		return language == SystemLanguage.Portuguese ? SystemLanguage.Portuguese : SystemLanguage.English;
+		labelKeys[label] = key;
+		label.text = GetText(key);
 	}
 
 	private static Dictionary<string, string[]> Table
@@ -146,41 +103,17 @@ public static class StringTable
 		{
 			if(table == null)
 			{
-				table = LoadTable();
+				table = new Dictionary<string, string[]>();
+				foreach(string line in Resources.Load<TextAsset>(TABLE_RESOURCE_NAME).text.Split('\n'))
+				{
+					string[] fields = line.TrimEnd('\r').Split('\t');
+					if(fields.Length == 3 && !line.StartsWith("#"))
+					{
+						table[fields[0]] = new string[] { fields[1], fields[2] };
+					}
+				}
 			}
 			return table;
 		}
-	}
-
-	private static Dictionary<string, string[]> LoadTable()
-	{
-		Dictionary<string, string[]> newTable = new Dictionary<string, string[]>();
-
-		TextAsset asset = Resources.Load<TextAsset>(TABLE_RESOURCE_NAME);
-		if(asset == null)
-		{
-			Debug.LogError("StringTable: Resources/" + TABLE_RESOURCE_NAME + " not found");
-			return newTable;
-		}
-
-		foreach(string rawLine in asset.text.Split('\n'))
-		{
-			string line = rawLine.TrimEnd('\r');
-			if(line.Trim().Length == 0 || line.StartsWith("#"))
-			{
-				continue;
-			}
-
-			string[] fields = line.Split('\t');
-			string[] texts = new string[2];
-			for(int i = 0; i < texts.Length; i++)
-			{
-				// A written "\n" in a text is a line break.
-				texts[i] = i + 1 < fields.Length ? fields[i + 1].Replace("\\n", "\n") : "";
-			}
-			newTable[fields[0].Trim()] = texts;
-		}
-
-		return newTable;
 	}
 }
