@@ -120,6 +120,7 @@ public class J9_Crash : GameTest
 		host.Run("wait 2.1");
 		Vector3 respawn = RoadTileManager.Instance.GetRespawnTransform().position;
 		Assert.Equal(respawn.z, Car.transform.position.z, 0);
+		Assert.Equal(21f, respawn.x);
 		Assert.Equal(respawn.y + 5, Car.transform.position.y, 2);
 		host.Run("wait 1");
 		Assert.True(Car.transform.position.z > respawn.z + 5);
