@@ -33,6 +33,9 @@ public class Host
 		EngineHost.Frame();
 	}
 
+	/// <summary>Tests set it: an error then fails the call instead of being printed.</summary>
+	public bool ThrowErrors;
+
 	/// <summary>Runs one typed command; a wrong line prints an error and play goes on.</summary>
 	public void Run(string line)
 	{
@@ -57,7 +60,7 @@ public class Host
 				default: throw new ArgumentException("unknown command " + w[0]);
 			}
 		}
-		catch (Exception e) when (!(e is OutOfMemoryException))
+		catch (Exception e) when (!ThrowErrors)
 		{
 			Console.WriteLine("[error] " + line.Trim() + ": " + (e is IndexOutOfRangeException ? "missing argument" : e.Message));
 		}

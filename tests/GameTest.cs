@@ -20,7 +20,7 @@ public abstract class GameTest
 		AppExists.Installed.Clear();
 		LocalNotifications.ScheduledList.Clear();
 		Prepare();
-		host = new Host(scene);
+		host = new Host(scene) { ThrowErrors = true };
 	}
 
 	/// <summary>Saved state a test sets before the game starts.</summary>

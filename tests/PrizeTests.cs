@@ -33,7 +33,7 @@ public class J14_PrizeMachine : GameTest
 		Assert.Equal(50, PlayerStatus.GetCoins());
 		Assert.Equal(Color.gray, Find("TryAgainButton/PriceLabel").GetComponent<tk2dTextMesh>().color);
 		Assert.False(Find("TryAgainButton").GetComponent<Collider>().enabled);
-		Assert.Contains("no enabled collider", Output("tap TryAgainButton"));
+		Assert.Contains("no enabled collider", Assert.Throws<ArgumentException>(() => host.Run("tap TryAgainButton")).Message);
 
 		string won = Find("PrizePosition").GetComponentInChildren<GarageItem>().CarName;
 		host.Run("tap ContinueButton");
