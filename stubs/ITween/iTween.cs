@@ -18,9 +18,8 @@ public class iTween : MonoBehaviour
 	private float elapsed;
 	private bool finished;
 
-	// Colour channels to reach; NaN keeps the channel as it is.
-	private float r = float.NaN, g = float.NaN, b = float.NaN, a = float.NaN;
-	// The scale to reach, or the shake's offset.
+	// The colour to reach, the scale to reach, or the shake's offset.
+	private Color color;
 	private Vector3 vector;
 	// Where a shake puts the object back.
 	private Vector3 startPosition;
@@ -37,31 +36,20 @@ public class iTween : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Keys: r, g, b (and a), time, oncomplete, oncompletetarget (the target itself when not given).
+	/// Keys: r, g, b, time, oncomplete, oncompletetarget. The colour goes to the target's Renderer.
 	/// </summary>
 	public static void ColorTo(GameObject target, Hashtable args)
 	{
-		if(target == null || args == null)
-			return;
-
 		iTween tween = target.AddComponent<iTween>();
 		tween.kind = Kind.TweenColor;
-		tween.time = GetFloat(args, "time", 1f);
-		tween.r = GetFloat(args, "r", float.NaN);
-		tween.g = GetFloat(args, "g", float.NaN);
-		tween.b = GetFloat(args, "b", float.NaN);
-		tween.a = GetFloat(args, "a", float.NaN);
+		tween.time = Convert.ToSingle(args["time"]);
+		tween.color = new Color(Convert.ToSingle(args["r"]), Convert.ToSingle(args["g"]), Convert.ToSingle(args["b"]));
 		tween.onComplete = args["oncomplete"] as string;
 		tween.onCompleteTarget = args["oncompletetarget"] as GameObject;
-		if(tween.onCompleteTarget == null)
-			tween.onCompleteTarget = target;
 	}
 
 	public static void ScaleTo(GameObject target, Vector3 scale, float time)
 	{
-		if(target == null)
-			return;
-
 		iTween tween = target.AddComponent<iTween>();
 		tween.kind = Kind.TweenScale;
 		tween.time = time;
@@ -73,9 +61,6 @@ public class iTween : MonoBehaviour
 	/// </summary>
 	public static void ShakePosition(GameObject target, Vector3 amount, float time)
 	{
-		if(target == null)
-			return;
-
 		iTween tween = target.AddComponent<iTween>();
 		tween.kind = Kind.TweenShake;
 		tween.time = time;
@@ -89,12 +74,9 @@ public class iTween : MonoBehaviour
 	/// </summary>
 	public static void Stop(GameObject target)
 	{
-		if(target == null)
-			return;
-
-		foreach(iTween tween in target.GetComponentsInChildren<iTween>())
+		foreach(iTween tween in target.GetComponents<iTween>())
 		{
-			if(tween.gameObject == target && !tween.finished)
+			if(!tween.finished)
 			{
 				tween.finished = true;
 				Destroy(tween);
@@ -119,7 +101,7 @@ public class iTween : MonoBehaviour
 		switch(kind)
 		{
 		case Kind.TweenColor:
-			ApplyColor();
+			GetComponent<Renderer>().material.color = color;
 			break;
 		case Kind.TweenScale:
 			transform.localScale = vector;
@@ -133,35 +115,5 @@ public class iTween : MonoBehaviour
 			onCompleteTarget.SendMessage(onComplete, SendMessageOptions.DontRequireReceiver);
 
 		Destroy(this);
-	}
-
-	void ApplyColor()
-	{
-		Renderer renderer = GetComponent<Renderer>();
-		if(renderer != null && renderer.material != null)
-			renderer.material.color = Blend(renderer.material.color);
-
-		tk2dTextMesh textMesh = GetComponent<tk2dTextMesh>();
-		if(textMesh != null)
-			textMesh.color = Blend(textMesh.color);
-
-		tk2dSlicedSprite sprite = GetComponent<tk2dSlicedSprite>();
-		if(sprite != null)
-			sprite.color = Blend(sprite.color);
-	}
-
-	Color Blend(Color current)
-	{
-		return new Color(float.IsNaN(r) ? current.r : r,
-		                 float.IsNaN(g) ? current.g : g,
-		                 float.IsNaN(b) ? current.b : b,
-		                 float.IsNaN(a) ? current.a : a);
-	}
-
-	static float GetFloat(Hashtable args, string key, float fallback)
-	{
-		if(!args.ContainsKey(key) || args[key] == null)
-			return fallback;
-		return Convert.ToSingle(args[key]);
 	}
 }
