@@ -135,9 +135,9 @@ public class Host
 		if (id == PopupId.GIFT_POPUP)
 			PopupManager.Instance.ShowGiftPopup(HostCallbacks.Target, "OnGiftClosed");
 		else if (id == PopupId.MESSAGE_POPUP && buttons == 2)
-			PopupManager.Instance.ShowMessagePopup("Message", "Two buttons", "One", () => HostCallbacks.Print("button one"), "Two", () => HostCallbacks.Print("button two"));
+			PopupManager.Instance.ShowMessagePopup("Message", "Two buttons", "One", () => HostCallbacks.Close("button one"), "Two", () => HostCallbacks.Close("button two"));
 		else if (id == PopupId.MESSAGE_POPUP)
-			PopupManager.Instance.ShowMessagePopup("Message", "One button", "OK", () => HostCallbacks.Print("button one"));
+			PopupManager.Instance.ShowMessagePopup("Message", "One button", "OK", () => HostCallbacks.Close("button one"));
 		else
 			PopupManager.Instance.ShowPopup(id);
 	}
@@ -198,6 +198,9 @@ public class HostCallbacks : MonoBehaviour
 	}
 
 	public static void Print(string what) { Console.WriteLine("[host] " + what); }
+
+	/// <summary>A message popup's callback: prints, then closes the popup as a caller of ShowMessagePopup does.</summary>
+	public static void Close(string what) { Print(what); PopupManager.Instance.RemovePopup(); }
 
 	void OnGiftClosed() { Print("gift closed"); }
 }

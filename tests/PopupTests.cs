@@ -95,6 +95,11 @@ public class J16_MessagePopup : GameTest
 		PopupManager.Instance.RemovePopup();
 		host.Run("tap ButtonOne");
 		Assert.Equal("BAone", pressed);
+
+		PopupManager.Instance.RemovePopup();
+		host.Run("popup MESSAGE_POPUP 2");
+		Assert.Contains("[host] button two", Output("tap ButtonTwo"));
+		Assert.Equal(PopupId.NO_POPUP, PopupManager.Instance.CurrentPopupId);
 	}
 }
 
@@ -111,7 +116,8 @@ public class J17_Languages : GameTest
 		Assert.Single(Object.FindObjectsOfType<BasePopup>());
 		Assert.Equal("Opções", Text("OptionsPopup/TitleLabel"));
 
-		PopupManager.Instance.RemovePopup();
+		host.Run("tap OptionsPopup/CloseButton");
+		Assert.Equal(PopupId.NO_POPUP, PopupManager.Instance.CurrentPopupId);
 		tk2dTextMesh menuTitle = Find("MenuScreen/TitleLabel").GetComponent<tk2dTextMesh>();
 		Assert.Equal("TAP_TO_PLAY", menuTitle.text);
 		host.Run("tap MenuScreen");

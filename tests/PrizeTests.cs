@@ -73,7 +73,7 @@ public class J18_Replay : GameTest
 		byte[] png = File.ReadAllBytes(AndroidShare.LastImagePath);
 		Assert.Equal(new byte[] { 137, 80, 78, 71 }, png.Take(4));
 
-		PopupManager.Instance.RemovePopup();
+		host.Run("tap WatchReplayPopup/CloseButton");
 		AppExists.Installed.Add("com.whatsapp");
 		host.Run("popup WATCH_REPLAY_POPUP");
 		host.Run("tap WhatsappShareButton");
