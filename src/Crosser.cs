@@ -140,7 +140,7 @@ public class Crosser : MonoBehaviour {
         // coins inclusive with the defaults.
         int coins = (int)Random.Range(minCoinsPrize, maxCoinsPrize + 1);
 
-        RunStatus.IncreaseTotalCoins();
+        RunStatus.IncreaseTotalCoins(coins);
 
         AudioController.Play("GetCoinPerHittingCrosser");
         PlayerStatus.IncreaseCoins(coins);

@@ -150,11 +150,13 @@ public class DriveManager : Singleton<DriveManager>
 				   	carInitialRotation = car.transform.rotation;
 					
 					carAudio = car.GetComponent<RGKCar.RGKCar_CarAudioAdvanced>(); 
+					wheels = null;
 					
 					// Steering restarts from the track centre so a new car does not inherit the
 					// previous run's lateral offset.
 					waypoint2.transform.position = new Vector3(trackCenter, waypoint2.transform.position.y, waypoint2.transform.position.z); 
-					debugCube.transform.position = waypoint2.transform.position; 
+					if(isDebug)
+						debugCube.transform.position = waypoint2.transform.position; 
 					
 					currentTime = 0;
 					
@@ -280,7 +282,7 @@ public class DriveManager : Singleton<DriveManager>
 	
 	void UpdateDebugCubePosition()
 	{
-		if(car == null)
+		if(car == null || !isDebug)
 			return;
 		
 		Vector3 position = car.transform.position;
@@ -438,8 +440,8 @@ public class DriveManager : Singleton<DriveManager>
 
 		Singleton<UnityAnalyticsIntegration>.Instance.DistancePerRun(CurrentDistance, PlayerStatus.IsDeathModeEnabled());
 		Singleton<UnityAnalyticsIntegration>.Instance.CollectedCoinsPerRun(RunStatus.CollectedCoins, PlayerStatus.IsDeathModeEnabled());
-		Singleton<UnityAnalyticsIntegration>.Instance.CollectedCoinsPerRun(RunStatus.CrossersHit, PlayerStatus.IsDeathModeEnabled());
-		Singleton<UnityAnalyticsIntegration>.Instance.CollectedCoinsPerRun(RunStatus.TotalCoins, PlayerStatus.IsDeathModeEnabled());
+		Singleton<UnityAnalyticsIntegration>.Instance.CrossersHitPerRun(RunStatus.CrossersHit, PlayerStatus.IsDeathModeEnabled());
+		Singleton<UnityAnalyticsIntegration>.Instance.TotalCoinsPerRun(RunStatus.TotalCoins, PlayerStatus.IsDeathModeEnabled());
 	}
 
 	private void EnableCarMovement(bool enable)
@@ -448,8 +450,7 @@ public class DriveManager : Singleton<DriveManager>
 
 		car.GetComponent<RGKCar.RGKCar_Engine>().enabled = enable;
 		
-		// Wheels are cached from the first car found and are not refreshed when a later car is
-		// spawned.
+		// Wheels are cached once per car; finding a new car clears the cache.
 		if(wheels == null)
 			wheels = new List<RGKCar.RGKCar_Wheel>(car.GetComponentsInChildren<RGKCar.RGKCar_Wheel>());
 

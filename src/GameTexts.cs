@@ -50,13 +50,12 @@ public class GameTexts
     #region PAUSE
 
     /// <summary>
-    /// The sound and music toggle labels all resolve through this key, so every one of them shows
-    /// whatever text this key holds.
+    /// The sound and music toggle labels, one key for each toggle and state.
     /// </summary>
-    public const string PAUSE_SFX_ON = "128BITS_CUTSCENE_PRE_BOSS_6";
-    public const string PAUSE_SFX_OFF = "128BITS_CUTSCENE_PRE_BOSS_6";
-    public const string PAUSE_MUSIC_ON = "128BITS_CUTSCENE_PRE_BOSS_6";
-    public const string PAUSE_MUSIC_OFF = "128BITS_CUTSCENE_PRE_BOSS_6";
+    public const string PAUSE_SFX_ON = "128BITS_PAUSE_SFX_ON";
+    public const string PAUSE_SFX_OFF = "128BITS_PAUSE_SFX_OFF";
+    public const string PAUSE_MUSIC_ON = "128BITS_PAUSE_MUSIC_ON";
+    public const string PAUSE_MUSIC_OFF = "128BITS_PAUSE_MUSIC_OFF";
 
     #endregion
 

@@ -21,6 +21,11 @@ public class MessagePopup : BasePopup {
 
     Action callbackButtonOne;
     Action callbackButtonTwo;
+    Vector3 buttonOnePosition;
+
+    void Awake() {
+        buttonOnePosition = buttonOne.transform.localPosition;
+    }
 
     public void Setup(string title, string message, string buttonOneText, Action callback) {
         this.title.text = title;
@@ -32,7 +37,7 @@ public class MessagePopup : BasePopup {
 
     /// <summary>
     /// Runs the one-button setup first, which moves button one to x = 0 and hides button two;
-    /// SetupButtons(2) then only shows button two again and does not move button one back.
+    /// SetupButtons(2) then shows button two again and moves button one back to its place.
     /// </summary>
     public void Setup(string title, string message, string buttonOneText, Action callbackButtonOne, string buttonTwoText, Action callbackButtonTwo) {
         Setup(title, message, buttonOneText, callbackButtonOne);
@@ -50,6 +55,7 @@ public class MessagePopup : BasePopup {
             buttonOne.transform.position = new Vector3(0, buttonOne.transform.position.y, buttonOne.transform.position.z);
             buttonTwo.SetActive(false);
         } else if(numberOfButtons == 2) {
+            buttonOne.transform.localPosition = buttonOnePosition;
             buttonTwo.SetActive(true);
         }
     }

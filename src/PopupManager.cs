@@ -96,6 +96,7 @@ public class PopupManager : Singleton<PopupManager> {
         if(popupStack.Count > 0) {
             currentPopup = popupStack.Peek();
             currentPopup.Unblock();
+            screenBlocker.transform.position = new Vector3(screenBlocker.transform.position.x, screenBlocker.transform.position.y, currentPopup.transform.position.z + 1);
             // Only RateMePopup maps back to an id; any other popup uncovered here is recorded as
             // NO_POPUP, so a later ShowPopup of the same id is not skipped.
             currentPopupId = PopupIdPerType(currentPopup);
@@ -104,8 +105,8 @@ public class PopupManager : Singleton<PopupManager> {
             currentPopupId = PopupId.NO_POPUP;
         }
 
-        // The blocker is hidden even while popups remain below.
-        screenBlocker.SetActive(false);
+        // The blocker stays, behind the new top popup, while popups remain below.
+        screenBlocker.SetActive(popupStack.Count > 0);
     }
 
     public void Reset() {

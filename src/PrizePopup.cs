@@ -75,6 +75,7 @@ public class PrizePopup : BasePopup {
 
     void SetupSecondState() {
         continueButton.SetActive(true);
+        shareButton.SetActive(true);
         tryAgainButton.SetActive(true);
         sortCarButton.SetActive(false);
         statusPhrase.gameObject.SetActive(true);
@@ -123,6 +124,11 @@ public class PrizePopup : BasePopup {
     }
 
     public void OnClickSortCar() {
+        // Car id 0 is never drawn, so with no other car unlocked there is nothing to draw and no
+        // coins are taken.
+        if(!PlayerStatus.GetUnlockedCarsIds().Exists(id => id != 0)) {
+            return;
+        }
         Singleton<HudManager>.Instance.Hide();
         sortCarButton.SetActive(false);
         // Coins are taken before the draw and no balance check is done here; the button state is
@@ -145,8 +151,7 @@ public class PrizePopup : BasePopup {
     void SortCar() {
         List<int> purchasedCarsIds = PlayerStatus.GetPurchasedCarsIds();
         List<int> unlockedCarsIds = PlayerStatus.GetUnlockedCarsIds();
-        // Car id 0 is never drawn; if it is the only unlocked car the list is empty and the
-        // indexing below throws.
+        // Car id 0 is never drawn; OnClickSortCar does not draw when it is the only unlocked car.
         unlockedCarsIds.Remove(0);
         // Int Range excludes the max, giving a valid index 0..Count-1.
         int randomCar = UnityEngine.Random.Range(0, unlockedCarsIds.Count);

@@ -30,9 +30,9 @@ public class RunStatus : MonoBehaviour
 		crossersHit++;
 	}
 	
-	public static void IncreaseTotalCoins()
+	public static void IncreaseTotalCoins(int coins = 1)
 	{
-		totalCoins++;
+		totalCoins += coins;
 	}
 	
 	public static int CollectedCoins

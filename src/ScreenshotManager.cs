@@ -44,6 +44,8 @@ public class ScreenshotManager : Singleton<ScreenshotManager> {
 		nkk.ReadPixels(new Rect(0, 0, kk.width, kk.height), 0, 0, false);
 		nkk.Apply();
 		RenderTexture.active = rt;
+		if (currentScreenshot != null)
+			Destroy(currentScreenshot);
 		currentScreenshot = nkk;
 	}
 

@@ -156,8 +156,7 @@ public class Tile : MonoBehaviour
     private void InstantiateCoin()
     {
         // When there are no serialized positions, the "CoinsPositions" children of the active
-        // layout are used. They are cached into the field, so later activations keep them even
-        // after the layout changes.
+        // layout are used, read again on each activation so they follow the layout picked.
         List<Transform> localCoinsPositions = possibleCoinsPositions;
         if (possibleCoinsPositions == null || possibleCoinsPositions.Count == 0)
         {
@@ -166,15 +165,15 @@ public class Tile : MonoBehaviour
                 Transform coinsPositionsInActiveLayout = activeObstaclesLayout.transform.FindChild("CoinsPositions");
                 if (coinsPositionsInActiveLayout != null)
                 {
-                    possibleCoinsPositions = new List<Transform>();
+                    List<Transform> layoutCoinsPositions = new List<Transform>();
                     for (int i = 0 ; i < coinsPositionsInActiveLayout.childCount ; i++)
                     {
-                        possibleCoinsPositions.Add(coinsPositionsInActiveLayout.GetChild(i));
+                        layoutCoinsPositions.Add(coinsPositionsInActiveLayout.GetChild(i));
                     }
                     
-                    if (possibleCoinsPositions != null && possibleCoinsPositions.Count > 0)
+                    if (layoutCoinsPositions != null && layoutCoinsPositions.Count > 0)
                     {
-                        localCoinsPositions = possibleCoinsPositions;
+                        localCoinsPositions = layoutCoinsPositions;
                     }
                 }
             }
@@ -249,15 +248,15 @@ public class Tile : MonoBehaviour
                 Transform crosserPositionsInActiveLayout = activeObstaclesLayout.transform.FindChild("CrossersPositions");
                 if (crosserPositionsInActiveLayout != null)
                 {
-                    possibleCrossersPositions = new List<Transform>();
+                    List<Transform> layoutCrossersPositions = new List<Transform>();
                     for (int i = 0; i < crosserPositionsInActiveLayout.childCount; i++)
                     {
-                        possibleCrossersPositions.Add(crosserPositionsInActiveLayout.GetChild(i));
+                        layoutCrossersPositions.Add(crosserPositionsInActiveLayout.GetChild(i));
                     }
 
-                   if (possibleCrossersPositions != null && possibleCrossersPositions.Count > 0)
+                   if (layoutCrossersPositions != null && layoutCrossersPositions.Count > 0)
                    {
-                      localCrosserPositions = possibleCrossersPositions;
+                      localCrosserPositions = layoutCrossersPositions;
                    }
                 }
             }

@@ -13,8 +13,8 @@ public class TutorialManager : MonoBehaviour {
         // Each enable restarts at the first image and puts the road into tutorial mode until the
         // last tap.
         currentTutorialImage = 0;
-        ActivateNextImage();
         Singleton<RoadTileManager>.Instance.SetTutorialMode(true);
+        ActivateNextImage();
     }
 
     // Update is called once per frame

@@ -31,6 +31,7 @@ public class TwoStatesButtonAnimator : MonoBehaviour
 
     void OnMouseDown()
     {
+        CancelInvoke("StartBlinking");
         CancelInvoke("ToggleActiveSprite");
 
         sprites[0].SetActive(false);
@@ -44,6 +45,7 @@ public class TwoStatesButtonAnimator : MonoBehaviour
 
     void OnMouseUp()
     {
+        CancelInvoke("StartBlinking");
         CancelInvoke("ToggleActiveSprite");
 
         sprites[0].SetActive(true);

@@ -31,6 +31,16 @@ public class UnityAnalyticsIntegration : Singleton<UnityAnalyticsIntegration>
 		SendEvent("CollectedCoinsPerRun", "coins", coins, "deathMode", deathMode);
 	}
 
+	public void CrossersHitPerRun(int crossersHit, bool deathMode)
+	{
+		SendEvent("CrossersHitPerRun", "crossersHit", crossersHit, "deathMode", deathMode);
+	}
+
+	public void TotalCoinsPerRun(int coins, bool deathMode)
+	{
+		SendEvent("TotalCoinsPerRun", "coins", coins, "deathMode", deathMode);
+	}
+
 	public void SharedGainedCar(CarId carId)
 	{
 		SendEvent("SharedGainedCar", "carId", carId.ToString());

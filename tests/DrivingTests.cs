@@ -33,6 +33,17 @@ public class J3_Steer : GameTest
 		host.Run("key Return 1");
 		Assert.Equal(1, style.cameraStyle);
 	}
+
+	[Fact]
+	public void WithTheDebugMarkerOffTheCarDrivesAndReturnSwitchesTheCamera()
+	{
+		EngineHost.Clear();
+		EngineHost.LoadScene(() => { GameScene.Build(); Object.FindObjectOfType<DriveManager>().isDebug = false; });
+		StartRun(1);
+		Assert.True(DriveManager.Instance.IsCarMovementEnabled);
+		host.Run("key Return 1");
+		Assert.Equal(2, Find("_GameCamera").GetComponent<Race_Camera>().cameraStyle);
+	}
 }
 
 public class J4_DistanceAndSpeedCap : GameTest

@@ -54,15 +54,21 @@ public class J22_Minigame : GameTest
 
 public class J23_LanteNo
 {
-	[Fact]
-	public void TheExampleRegistersChangesStatesAndDeliversEveryKindOfMessage()
+	/// <summary>What an action prints.</summary>
+	static string Printed(System.Action action)
 	{
 		System.IO.TextWriter console = System.Console.Out;
 		System.IO.StringWriter output = new System.IO.StringWriter();
 		System.Console.SetOut(output);
-		try { new Host("lanteno"); }
+		try { action(); }
 		finally { System.Console.SetOut(console); }
-		string[] lines = output.ToString().Split('\n').Select(l => l.Trim()).Where(l => l.Length > 0).ToArray();
+		return output.ToString();
+	}
+
+	[Fact]
+	public void TheExampleRegistersChangesStatesAndDeliversEveryKindOfMessage()
+	{
+		string[] lines = Printed(() => new Host("lanteno")).Split('\n').Select(l => l.Trim()).Where(l => l.Length > 0).ToArray();
 		Assert.Equal(new[] {
 			"[lanteno] Car has id 0, registered as Car",
 			"[lanteno] Truck has id 1, registered as Truck",
@@ -96,6 +102,27 @@ public class J23_LanteNo
 		Assert.False(car.HandleMessage(new Telegram()));
 		Assert.True(car.FSM.IsInState(typeof(StateCarMiniGameFillBar)));
 		Assert.True(car.FSM.WasInState(new ExampleState("Driving")));
+	}
+
+	[Fact]
+	public void DelayedMessagesDueTogetherAllArriveAndOnesForAGoneOrUnknownEntityAreDropped()
+	{
+		Host host = new Host("lanteno");
+		MessageDispatcher dispatcher = MessageDispatcher.Instance();
+		ExampleEntity car = GameObject.Find("Car").GetComponent<ExampleEntity>(), truck = GameObject.Find("Truck").GetComponent<ExampleEntity>();
+		dispatcher.DispatchMessage(0.1, car.ID, EntityType.DEFAULT_ENTITY_TYPE, MessageType.NO_MESSAGE, "together", true);
+		dispatcher.DispatchMessage(0.1, car.ID, truck.ID, MessageType.NO_MESSAGE, "too late");
+		EntityManager.Instance().UnregisterEntity(truck);
+		string printed = Printed(() => { for (int i = 0; i < 10; i++) { host.Frames(1); dispatcher.DispatchDelayedMessages(); } });
+		Assert.Contains("Car (Idle) handled \"together\"", printed);
+		Assert.DoesNotContain("Truck", printed);
+
+		Assert.Contains("[error]", Printed(truck.FSM.RevertToPreviousState));
+		Assert.True(truck.FSM.IsInState(typeof(ExampleState)));
+
+		EntityManager.Instance().Reset();
+		Assert.Null(EntityManager.Instance().GetEntityFromID(car.ID));
+		dispatcher.DispatchMessage(0, car.ID, EntityType.DEFAULT_ENTITY_TYPE, MessageType.NO_MESSAGE, null, true);
 	}
 }
 

@@ -88,15 +88,18 @@ public class J16_MessagePopup : GameTest
 		Assert.Equal("OK", Text("MessagePopup/ButtonOne/Text"));
 		PopupManager.Instance.ShowMessagePopup("Title", "Text", "A", () => pressed += "A", "B", () => pressed += "B");
 		Assert.Equal(2, Object.FindObjectsOfType<MessagePopup>().Length);
+		Assert.Equal(-3f, Find("ButtonOne").transform.position.x);
 		host.Run("tap ButtonTwo");
 		host.Run("tap ButtonOne");
 		Assert.Equal("BA", pressed);
 		Assert.Equal("B", Text("MessagePopup/ButtonTwo/Text"));
 		PopupManager.Instance.RemovePopup();
+		Assert.True(Find("ScreenBlocker").activeSelf);
 		host.Run("tap ButtonOne");
 		Assert.Equal("BAone", pressed);
 
 		PopupManager.Instance.RemovePopup();
+		Assert.Null(GameObject.Find("ScreenBlocker"));
 		host.Run("popup MESSAGE_POPUP 2");
 		Assert.Contains("[host] button two", Output("tap ButtonTwo"));
 		Assert.Equal(PopupId.NO_POPUP, PopupManager.Instance.CurrentPopupId);

@@ -42,6 +42,16 @@ public class J14_PrizeMachine : GameTest
 	}
 
 	[Fact]
+	public void WithOnlyCar0UnlockedNothingIsDrawnAndNoCoinsAreTaken()
+	{
+		PlayerPrefs.SetString(GameConstants.UNLOCKED_CARS_LIST, "0");
+		host.Run("popup PRIZE_POPUP");
+		host.Run("tap SortCarButton");
+		Assert.Equal(250, PlayerStatus.GetCoins());
+		Assert.True(Find("SortCarButton").activeSelf);
+	}
+
+	[Fact]
 	public void ACarAlreadyOwnedIsTryAgain()
 	{
 		PlayerStatus.SavePurchasedCarId(1);

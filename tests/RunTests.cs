@@ -59,6 +59,7 @@ public class J8_Crossers : GameTest
 		int coins = PlayerStatus.GetCoins();
 		Assert.InRange(coins, 2, 4);
 		Assert.Equal(1, RunStatus.CrossersHit);
+		Assert.Equal(coins, RunStatus.TotalCoins);
 		Assert.True(crosser.GetComponent<Collider>().isTrigger);
 		host.Run("hit " + crosser.name.Substring(0, 5));
 		Assert.Equal(coins, PlayerStatus.GetCoins());
@@ -141,7 +142,11 @@ public class J10_Water : GameTest
 		float cameraZ = Find("_GameCamera").transform.position.z;
 		host.Run("wait 0.2");
 		Assert.Equal(cameraZ, Find("_GameCamera").transform.position.z);
-		Assert.NotNull(ScreenshotManager.Instance.CurrentScreenshot);
+		Texture2D screenshot = ScreenshotManager.Instance.CurrentScreenshot;
+		Assert.NotNull(screenshot);
+		ScreenshotManager.Instance.CaptureScreenshot();
+		host.Frames(1);
+		Assert.True(screenshot == null);
 		host.Run("wait 1.2");
 		Assert.Equal(ScreensManager.ScreenIndex.GAMEPLAY_SCREEN, ScreensManager.Instance.CurrentScreenIndex);
 		host.Run("wait 0.2");

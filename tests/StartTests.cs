@@ -55,7 +55,11 @@ public class J2_StartRun : GameTest
 		StartRun();
 		GameObject firstCar = Car;
 		GameManager.Instance.Play(CarId.INVALID_CAR_ID);
-		host.Frames(10);
+		host.Frames(3);
+		Assert.False(DriveManager.Instance.IsCarMovementEnabled);
+		Assert.All(Car.GetComponentsInChildren<RGKCar_Wheel>(), wheel => Assert.False(wheel.enabled));
+		host.Frames(7);
+		Assert.All(Car.GetComponentsInChildren<RGKCar_Wheel>(), wheel => Assert.True(wheel.enabled));
 		Assert.True(firstCar == null);
 		Assert.Single(Object.FindObjectsOfType<Race_Manager>());
 		Assert.True(Car.transform.position.z < 5);

@@ -40,9 +40,9 @@ namespace LanteNo{
 
 		// Returning an entity by id.
 		public BaseGameEntity GetEntityFromID(int id){
-			// Throws KeyNotFoundException if no entity was ever registered, because the broadcast
-			// map does not exist yet.
-			if (mEntityMap [MessageChannel.BROADCAST_CHANNEL].ContainsKey (id)) {
+			// Gives null too while the broadcast map does not exist: before any entity registers or
+			// after Reset.
+			if (mEntityMap.ContainsKey (MessageChannel.BROADCAST_CHANNEL) && mEntityMap [MessageChannel.BROADCAST_CHANNEL].ContainsKey (id)) {
 				return mEntityMap [MessageChannel.BROADCAST_CHANNEL] [id];
 			}
 			return null;
@@ -69,8 +69,8 @@ namespace LanteNo{
 
 		// Removes all the maps from all the channels.
 		public void Reset(){
-			// Removes the channel maps themselves, so lookups and listing on the broadcast channel
-			// throw until an entity registers again.
+			// Removes the channel maps themselves, so lookups and lists find nothing until an entity
+			// registers again.
 			mEntityMap.Clear ();
 		}
 
@@ -84,12 +84,12 @@ namespace LanteNo{
 		// Returns all the entities.
 		public List<BaseGameEntity> GetListOfEntities(){
 			// Returns a copy, so callers may register or unregister entities while iterating it.
-			return new List<BaseGameEntity> (mEntityMap [MessageChannel.BROADCAST_CHANNEL].Values);
+			return mEntityMap.ContainsKey (MessageChannel.BROADCAST_CHANNEL) ? new List<BaseGameEntity> (mEntityMap [MessageChannel.BROADCAST_CHANNEL].Values) : new List<BaseGameEntity> ();
 		}
 
 		// Returns all the entities from a certain channel.
 		public List<BaseGameEntity> GetListOfEntities(MessageChannel channel){
-			return new List<BaseGameEntity> (mEntityMap [channel].Values);
+			return mEntityMap.ContainsKey (channel) ? new List<BaseGameEntity> (mEntityMap [channel].Values) : new List<BaseGameEntity> ();
 		}
 
 	}

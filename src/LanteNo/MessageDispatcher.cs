@@ -10,7 +10,7 @@ namespace LanteNo{
 		private static MessageDispatcher instance = new MessageDispatcher();
 
 		// Queue for the delayed messages.
-		private SortedDictionary<double, Telegram> priorityQ;
+		private List<Telegram> priorityQ;
 
 		public const double SEND_MSG_IMMEDIATELY = 0.0f;
 		public const object NO_ADDITIONAL_INFO   = null;
@@ -19,7 +19,7 @@ namespace LanteNo{
 		// Constructor of the message dispatcher
 		private MessageDispatcher()
 		{
-			priorityQ = new SortedDictionary<double, Telegram>();
+			priorityQ = new List<Telegram>();
 		}
 
 		// Sending the message to the receiver.
@@ -71,7 +71,7 @@ namespace LanteNo{
 				// Game time in seconds, e.g. sent at 10.0 with delay 1.5, due at 11.5.
 				telegram.DispatchTime = currentTime + delay;
 
-				priorityQ.Add(telegram.DispatchTime, telegram);
+				priorityQ.Add(telegram);
 			}
 		}
 
@@ -107,7 +107,7 @@ namespace LanteNo{
 				double currentTime = Time.time;
 				telegram.DispatchTime = currentTime + delay;
 
-				priorityQ.Add(telegram.DispatchTime, telegram);
+				priorityQ.Add(telegram);
 			}
 		}
 
@@ -166,7 +166,7 @@ namespace LanteNo{
 				else
 				{
 					// Dispatch message
-					DispatchMessage(delay, sender, e.ID, msg, extraInfo);
+					DispatchMessage(delay, sender, e.ID, msg, extraInfo, channel);
 				}
 			}
 		}
@@ -178,7 +178,7 @@ namespace LanteNo{
 			double currentTime = Time.time;
 
 			// Get all the delayedmessages
-			List<Telegram> delayedMessages = new List<Telegram> (priorityQ.Values);
+			List<Telegram> delayedMessages = new List<Telegram> (priorityQ);
 			TelegramComparer<Telegram> comparer = new TelegramComparer<Telegram> ();
 			delayedMessages.Sort(comparer);
 
@@ -189,14 +189,15 @@ namespace LanteNo{
 				Telegram telegram = delayedMessages[0];
 
 				// The receiver may have been unregistered since queuing, in which case this lookup
-				// gives null.
+				// gives null and the message is dropped.
 				BaseGameEntity pReceiver = EntityManager.Instance().GetEntityFromID(telegram.Receiver);
 
 				// Dispatch the message. 	
-				Discharge(ref pReceiver, telegram);
+				if (pReceiver != null)
+					Discharge(ref pReceiver, telegram);
 
 				// Remove it from the queue.
-				priorityQ.Remove(delayedMessages[0].DispatchTime);
+				priorityQ.RemoveAll(queued => ReferenceEquals(queued, telegram));
 				delayedMessages.RemoveAt(0);
 			}
 		}

@@ -80,10 +80,11 @@ namespace LanteNo
 		//change to a new state
 	    public void ChangeState(State newState)
 	    {
-			// A null state is only logged, so execution continues and the Enter call below then
-			// throws.
-			if (newState == null )
+			// A null state is logged and ignored, so the current state stays.
+			if (newState == null ) {
 				Debug.LogError("Trying to assign a null state to current");
+				return;
+			}
 			
 			//keep a record of the previous state
 			mPreviousState = mCurrentState;
@@ -101,8 +102,7 @@ namespace LanteNo
 		
 		//change state back to the previous state
 		public void RevertToPreviousState () {
-			// If there is no previous state this passes null, which logs and then throws in
-			// ChangeState.
+			// If there is no previous state this passes null, which ChangeState logs and ignores.
 			ChangeState(mPreviousState);
 		}
 
