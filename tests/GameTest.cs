@@ -32,12 +32,15 @@ public abstract class GameTest
 	protected static bool Sent(string analyticsEvent) { return Analytics.Events.Any(e => e.Key == analyticsEvent); }
 
 	/// <summary>What a host command prints.</summary>
-	protected string Output(string command)
+	protected string Output(string command) { return Printed(() => host.Run(command)); }
+
+	/// <summary>What an action prints.</summary>
+	internal static string Printed(System.Action action)
 	{
 		System.IO.TextWriter console = System.Console.Out;
 		System.IO.StringWriter output = new System.IO.StringWriter();
 		System.Console.SetOut(output);
-		try { host.Run(command); }
+		try { action(); }
 		finally { System.Console.SetOut(console); }
 		return output.ToString();
 	}

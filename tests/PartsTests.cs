@@ -54,21 +54,10 @@ public class J22_Minigame : GameTest
 
 public class J23_LanteNo
 {
-	/// <summary>What an action prints.</summary>
-	static string Printed(System.Action action)
-	{
-		System.IO.TextWriter console = System.Console.Out;
-		System.IO.StringWriter output = new System.IO.StringWriter();
-		System.Console.SetOut(output);
-		try { action(); }
-		finally { System.Console.SetOut(console); }
-		return output.ToString();
-	}
-
 	[Fact]
 	public void TheExampleRegistersChangesStatesAndDeliversEveryKindOfMessage()
 	{
-		string[] lines = Printed(() => new Host("lanteno")).Split('\n').Select(l => l.Trim()).Where(l => l.Length > 0).ToArray();
+		string[] lines = GameTest.Printed(() => new Host("lanteno")).Split('\n').Select(l => l.Trim()).Where(l => l.Length > 0).ToArray();
 		Assert.Equal(new[] {
 			"[lanteno] Car has id 0, registered as Car",
 			"[lanteno] Truck has id 1, registered as Truck",
@@ -113,11 +102,11 @@ public class J23_LanteNo
 		dispatcher.DispatchMessage(0.1, car.ID, EntityType.DEFAULT_ENTITY_TYPE, MessageType.NO_MESSAGE, "together", true);
 		dispatcher.DispatchMessage(0.1, car.ID, truck.ID, MessageType.NO_MESSAGE, "too late");
 		EntityManager.Instance().UnregisterEntity(truck);
-		string printed = Printed(() => { for (int i = 0; i < 10; i++) { host.Frames(1); dispatcher.DispatchDelayedMessages(); } });
+		string printed = GameTest.Printed(() => { for (int i = 0; i < 10; i++) { host.Frames(1); dispatcher.DispatchDelayedMessages(); } });
 		Assert.Contains("Car (Idle) handled \"together\"", printed);
 		Assert.DoesNotContain("Truck", printed);
 
-		Assert.Contains("[error]", Printed(truck.FSM.RevertToPreviousState));
+		Assert.Contains("[error]", GameTest.Printed(truck.FSM.RevertToPreviousState));
 		Assert.True(truck.FSM.IsInState(typeof(ExampleState)));
 
 		EntityManager.Instance().Reset();

@@ -84,7 +84,7 @@ namespace LanteNo{
 		// Returns all the entities.
 		public List<BaseGameEntity> GetListOfEntities(){
 			// Returns a copy, so callers may register or unregister entities while iterating it.
-			return mEntityMap.ContainsKey (MessageChannel.BROADCAST_CHANNEL) ? new List<BaseGameEntity> (mEntityMap [MessageChannel.BROADCAST_CHANNEL].Values) : new List<BaseGameEntity> ();
+			return GetListOfEntities (MessageChannel.BROADCAST_CHANNEL);
 		}
 
 		// Returns all the entities from a certain channel.
