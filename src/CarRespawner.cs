@@ -30,11 +30,11 @@ public class CarRespawner : MonoBehaviour {
 	void Awake() {
 		// Every child of "Wheels" is treated as a wheel and later thrown off in Explode; Awake
 		// fails if that child is missing.
-		GameObject wheelsAndTraillers = transform.FindChild("Wheels").gameObject;
+		GameObject wheelsAndTrailers = transform.FindChild("Wheels").gameObject;
 		
 		wheels = new List<GameObject>();
-		for (int i = 0; i < wheelsAndTraillers.transform.childCount; i++) {
-			wheels.Add(wheelsAndTraillers.transform.GetChild(i).gameObject);
+		for (int i = 0; i < wheelsAndTrailers.transform.childCount; i++) {
+			wheels.Add(wheelsAndTrailers.transform.GetChild(i).gameObject);
 		}
 		
 		carSound = GetComponent<CarSound>();

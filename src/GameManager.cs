@@ -96,17 +96,17 @@ public class GameManager : Singleton<GameManager>
 		if(gameCamera.transform.childCount > 1)
 		{
 			// Collected first so destroying does not alter the child loop.
-			List<GameObject> tmpList = new List<GameObject>();
+			List<GameObject> audioSourceChildren = new List<GameObject>();
 
 			for(int i = 0; i < gameCamera.transform.childCount; i++)
 			{
 				if(gameCamera.transform.GetChild(i).name.Contains("audiosource"))
 				{
-					tmpList.Add(gameCamera.transform.GetChild(i).gameObject);
+					audioSourceChildren.Add(gameCamera.transform.GetChild(i).gameObject);
 				}
 			}
 
-			foreach(GameObject go in tmpList)
+			foreach(GameObject go in audioSourceChildren)
 			{
 				Destroy(go);	
 			}

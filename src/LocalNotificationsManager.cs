@@ -13,11 +13,11 @@ public class LocalNotificationsManager : Singleton<LocalNotificationsManager>
 	private void Awake ()
 	{
 		// Any reminders left from an earlier session are cleared as soon as the game starts.
-		CanceAllNotifications();
+		CancelAllNotifications();
 
 	}
 
-	public void CanceAllNotifications()
+	public void CancelAllNotifications()
 	{
 		LocalNotifications.CancelAll();
 	}
@@ -38,7 +38,7 @@ public class LocalNotificationsManager : Singleton<LocalNotificationsManager>
 		}
         else
         {
-            CanceAllNotifications();
+            CancelAllNotifications();
         }
 	}
 
@@ -51,7 +51,7 @@ public class LocalNotificationsManager : Singleton<LocalNotificationsManager>
 			return;
 
 		// Clearing first stops repeated pauses from stacking duplicate reminders.
-		CanceAllNotifications();
+		CancelAllNotifications();
 
 		// This is negative once the prize is ready; for example, a prize due in two hours gives
 		// 7,200,000.

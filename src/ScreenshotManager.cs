@@ -37,16 +37,16 @@ public class ScreenshotManager : Singleton<ScreenshotManager> {
 	{
 		// ReadPixels reads from the active render texture, so the previous one is restored
 		// afterwards.
-		RenderTexture rt = RenderTexture.active;
-		RenderTexture kk = GetComponent<Camera>().targetTexture;
-		RenderTexture.active = kk;
-		Texture2D nkk = new Texture2D(RenderTexture.active.width, RenderTexture.active.height);
-		nkk.ReadPixels(new Rect(0, 0, kk.width, kk.height), 0, 0, false);
-		nkk.Apply();
-		RenderTexture.active = rt;
+		RenderTexture previousActiveTexture = RenderTexture.active;
+		RenderTexture targetTexture = GetComponent<Camera>().targetTexture;
+		RenderTexture.active = targetTexture;
+		Texture2D screenshot = new Texture2D(RenderTexture.active.width, RenderTexture.active.height);
+		screenshot.ReadPixels(new Rect(0, 0, targetTexture.width, targetTexture.height), 0, 0, false);
+		screenshot.Apply();
+		RenderTexture.active = previousActiveTexture;
 		if (currentScreenshot != null)
 			Destroy(currentScreenshot);
-		currentScreenshot = nkk;
+		currentScreenshot = screenshot;
 	}
 
 	public Texture2D CurrentScreenshot

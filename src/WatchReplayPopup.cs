@@ -83,13 +83,13 @@ public class WatchReplayPopup : BasePopup
 
     public void OnClickShare()
     {
-        string androidLink = string.Empty; 
+        string imagePath = string.Empty; 
 
-        androidLink = Application.persistentDataPath + "/" + "DefaultScoreShareImage" + ".png";
+        imagePath = Application.persistentDataPath + "/" + "DefaultScoreShareImage" + ".png";
 
         // Both share paths overwrite the same file each time; the cast requires the thumbnail
         // texture to be a Texture2D, not a RenderTexture.
-        File.WriteAllBytes(androidLink, ((Texture2D)thumbnail.material.mainTexture).EncodeToPNG()); 
+        File.WriteAllBytes(imagePath, ((Texture2D)thumbnail.material.mainTexture).EncodeToPNG()); 
 
         // "{0}" in the localized template is replaced with the run distance, e.g. 1520 gives
         // "...1520...".
@@ -97,7 +97,7 @@ public class WatchReplayPopup : BasePopup
         text = text + "\n" + StringTable.GetText("SHARE_ANDROID_LINK");
         text = text + "\n" + StringTable.GetText("SHARE_IOS_LINK");
 
-        AndroidShare.ShareImage(StringTable.GetText("SHARE_TO"), text, androidLink); 
+        AndroidShare.ShareImage(StringTable.GetText("SHARE_TO"), text, imagePath); 
 
         // The flag tells analytics whether the share went through WhatsApp; it is false here.
         Singleton<UnityAnalyticsIntegration>.Instance.SharedScore(false);
@@ -105,17 +105,17 @@ public class WatchReplayPopup : BasePopup
 
     public void OnClickWhatsappShare()
     {
-        string androidLink = string.Empty; 
+        string imagePath = string.Empty; 
 
-        androidLink = Application.persistentDataPath + "/" + "DefaultScoreShareImage" + ".png";
+        imagePath = Application.persistentDataPath + "/" + "DefaultScoreShareImage" + ".png";
 
-        File.WriteAllBytes(androidLink, ((Texture2D)thumbnail.material.mainTexture).EncodeToPNG()); 
+        File.WriteAllBytes(imagePath, ((Texture2D)thumbnail.material.mainTexture).EncodeToPNG()); 
 
         string text = StringTable.GetText("SHARE_SCORE_TEXT").Replace("{0}", Singleton<GameManager>.Instance.DriveManager.CurrentDistance.ToString());
         text = text + "\n" + StringTable.GetText("SHARE_ANDROID_LINK");
         text = text + "\n" + StringTable.GetText("SHARE_IOS_LINK");
 
-        AndroidShare.ShareImageToWhatsapp(StringTable.GetText("SHARE_TO"), text, androidLink);
+        AndroidShare.ShareImageToWhatsapp(StringTable.GetText("SHARE_TO"), text, imagePath);
 
         Singleton<UnityAnalyticsIntegration>.Instance.SharedScore(true);
     }
