@@ -275,7 +275,7 @@ public class DriveManager : Singleton<DriveManager>
 		p.z += 10f;
 		p.y += 10f;
 		// The camera is pinned to the track centre on x so steering does not sway it.
-		p.x = 21;
+		p.x = trackCenter;
 		
 		camera.transform.position = p;
 	}
@@ -355,7 +355,7 @@ public class DriveManager : Singleton<DriveManager>
 		currentTime = 0;
 		willExplode = false;
 		
-		waypoint2.transform.position = new Vector3(21.0f, waypoint2.transform.position.y, waypoint2.transform.position.z); 
+		waypoint2.transform.position = new Vector3(trackCenter, waypoint2.transform.position.y, waypoint2.transform.position.z); 
 		MouseControl();
 	}
 	
@@ -388,7 +388,7 @@ public class DriveManager : Singleton<DriveManager>
 		
 		// The target is pushed 300 units ahead at the centre so the recovered car heads straight
 		// on.
-		waypoint2.transform.position = new Vector3(21.0f, waypoint2.transform.position.y, waypoint2.transform.position.z + 300f); 
+		waypoint2.transform.position = new Vector3(trackCenter, waypoint2.transform.position.y, waypoint2.transform.position.z + 300f); 
 		MouseControl();
 	}
 

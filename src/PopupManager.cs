@@ -31,9 +31,9 @@ public class PopupManager : Singleton<PopupManager> {
 
     public void ShowPopup(PopupId newPopupId) {
 
-        // Reopening the popup that is already on top is ignored, except for id 0, which may be
-        // stacked repeatedly.
-        if(currentPopupId == newPopupId && newPopupId != 0) {
+        // Reopening the popup that is already on top is ignored, except for MESSAGE_POPUP, which
+        // may be stacked repeatedly.
+        if(currentPopupId == newPopupId && newPopupId != PopupId.MESSAGE_POPUP) {
             return;
         }
 

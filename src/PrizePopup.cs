@@ -50,10 +50,8 @@ public class PrizePopup : BasePopup {
         base.Show();
         StringTable.ReplaceTextsInChildren(gameObject);
 
-        // The draw price is hard-coded as 100 here, in SetupTryAgainButton and in OnClickSortCar;
-        // all three must agree.
-        tryAgainTexts[0].text = 100 + StringTable.GetText("COIN_ABBREVIATION");
-        tryAgainTexts[1].text = 100 + StringTable.GetText("COIN_ABBREVIATION");
+        tryAgainTexts[0].text = GameConstants.CAR_COST + StringTable.GetText("COIN_ABBREVIATION");
+        tryAgainTexts[1].text = GameConstants.CAR_COST + StringTable.GetText("COIN_ABBREVIATION");
     }
 
     protected override void OnCompleteShow() {
@@ -90,9 +88,9 @@ public class PrizePopup : BasePopup {
     }
 
     void SetupTryAgainButton() {
-        // With fewer than 100 coins the button is greyed, masked and its collider disabled so it
-        // cannot be clicked.
-        if(PlayerStatus.GetCoins() < 100) {
+        // With fewer coins than the price the button is greyed, masked and its collider disabled so
+        // it cannot be clicked.
+        if(PlayerStatus.GetCoins() < GameConstants.CAR_COST) {
             tryAgainTexts[0].color = new Color(0.5f, 0.5f, 0.5f);
             tryAgainTexts[1].color = new Color(0.5f, 0.5f, 0.5f);
             EnableMask(true);
@@ -133,7 +131,7 @@ public class PrizePopup : BasePopup {
         sortCarButton.SetActive(false);
         // Coins are taken before the draw and no balance check is done here; the button state is
         // relied on.
-        PlayerStatus.DecreaseCoins(100);
+        PlayerStatus.DecreaseCoins(GameConstants.CAR_COST);
         SortCar();
         // The result screen is shown only when the machine's animation event fires.
         prizeMachine.PlaySortAnimation(SetupSecondState);
