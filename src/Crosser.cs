@@ -138,7 +138,7 @@ public class Crosser : MonoBehaviour {
     private void GiveCoins() {
         // The int overload of Random.Range excludes its upper end, hence the +1, giving 2 to 4
         // coins inclusive with the defaults.
-        int coins = (int)Random.Range(minCoinsPrize, maxCoinsPrize + 1);
+        int coins = Random.Range(minCoinsPrize, maxCoinsPrize + 1);
 
         RunStatus.IncreaseTotalCoins(coins);
 

@@ -121,7 +121,7 @@ public class DriveManager : Singleton<DriveManager>
 		
 		if(isDebug)
 		{
-			debugCube = Instantiate(redVeePrefab) as GameObject;
+			debugCube = Instantiate(redVeePrefab);
 			debugCube.transform.position = waypoint2.transform.position;
 		}
 		currentStuckTime = 0;
@@ -258,9 +258,7 @@ public class DriveManager : Singleton<DriveManager>
 	
 	void CameraControl()
 	{
-		int i = camera.GetComponent<Race_Camera>().cameraStyle;
-		
-		if(i == 1)
+		if(camera.GetComponent<Race_Camera>().cameraStyle == 1)
 		{
 			CameraPositioning();
 		}

@@ -51,7 +51,7 @@ public class GameManager : Singleton<GameManager>
 		
 		driveManager.RaceManager = null;
 		roadTilesManager.Reset();
-		raceManagerGameObject = Instantiate(raceManagerReference.gameObject) as GameObject;
+		raceManagerGameObject = Instantiate(raceManagerReference.gameObject);
 		raceManager = raceManagerGameObject.GetComponent<Race_Manager>();
 		raceManager.gameObject.SetActive(true);
 		// The "(Clone)" suffix is stripped so the instance keeps the prefab's name.

@@ -31,17 +31,12 @@ public class GameplayScreen : BaseScreen
 
     public override void OnExit()
     {
-        int oldHi = 0;
-        int hiScore = 0;
-
-        oldHi = PlayerStatus.GetHiScore();
-        hiScore = oldHi;
+        int oldHi = PlayerStatus.GetHiScore();
         
         // Strictly greater, so equalling the best is not a new record; the previous best is stored
         // before the new one overwrites it.
         if (Singleton<GameManager>.Instance.DriveManager.CurrentDistance > oldHi)
         {
-            hiScore = Singleton<GameManager>.Instance.DriveManager.CurrentDistance;
             PlayerStatus.SetLastHiScore();
             PlayerStatus.SetHiScore(Singleton<GameManager>.Instance.DriveManager.CurrentDistance);
             RunStatus.BrokeHiScore = true; 

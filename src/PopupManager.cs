@@ -42,7 +42,7 @@ public class PopupManager : Singleton<PopupManager> {
         }
 
         // Prefab list must be ordered to match the PopupId enum values.
-        BasePopup newPopup = Instantiate(popupsPrefabs[(int)newPopupId], Vector3.zero, Quaternion.identity) as BasePopup;
+        BasePopup newPopup = Instantiate(popupsPrefabs[(int)newPopupId], Vector3.zero, Quaternion.identity);
 
         if(currentPopup) {
             // Each new popup sits zOffsetBetweenPopups closer to the camera than the one below it,

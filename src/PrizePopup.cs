@@ -154,7 +154,7 @@ public class PrizePopup : BasePopup {
         // Int Range excludes the max, giving a valid index 0..Count-1.
         int randomCar = UnityEngine.Random.Range(0, unlockedCarsIds.Count);
 
-        gainedCarGO = Instantiate(Singleton<CarsPrefabsList>.Instance.CarsPrefabs[unlockedCarsIds[randomCar]], Vector3.zero, Quaternion.identity) as GameObject;
+        gainedCarGO = Instantiate(Singleton<CarsPrefabsList>.Instance.CarsPrefabs[unlockedCarsIds[randomCar]], Vector3.zero, Quaternion.identity);
         gainedCarGO.transform.parent = prizePosition.transform;
         gainedCarGO.transform.localPosition = Vector3.zero;
         gainedCarGO.layer = LayerMask.NameToLayer("InterfacePerspective");

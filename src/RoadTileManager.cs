@@ -263,8 +263,7 @@ public class RoadTileManager : Singleton<RoadTileManager>
 
         if (desiredPositionZ != float.MinValue)
         {
-            string[] layermask = { "Track" };
-            int raycastLayerMask = LayerMask.GetMask(layermask);
+            int raycastLayerMask = LayerMask.GetMask("Track");
 
             float leftMostPositionX = 0;
             float rightMostPositionX = 0;
@@ -284,15 +283,14 @@ public class RoadTileManager : Singleton<RoadTileManager>
                 leftMostPositionX = hitInfo.point.x;
             }
 
-            currentConfettiSticks.Add((GameObject)Instantiate(confettiStickPrefab, new Vector3(leftMostPositionX, tile.transform.position.y + 0.85f, desiredPositionZ), Quaternion.identity));
-            currentConfettiSticks.Add((GameObject)Instantiate(confettiStickPrefab, new Vector3(rightMostPositionX, tile.transform.position.y +0.85f, desiredPositionZ), Quaternion.identity));
+            currentConfettiSticks.Add(Instantiate(confettiStickPrefab, new Vector3(leftMostPositionX, tile.transform.position.y + 0.85f, desiredPositionZ), Quaternion.identity));
+            currentConfettiSticks.Add(Instantiate(confettiStickPrefab, new Vector3(rightMostPositionX, tile.transform.position.y +0.85f, desiredPositionZ), Quaternion.identity));
         }
     }
 
     private void AddTestingRoadTile()
     {
-        Tile tileToInstantiate = testTile;
-        Tile newTile           = Instantiate(tileToInstantiate);
+        Tile newTile = Instantiate(testTile);
         newTile.gameObject.SetActive(true);
 
         // This path instantiates a separate test tile and places it from half the fit offsets, not

@@ -184,7 +184,7 @@ public class Tile : MonoBehaviour
 
         Transform coinPosition = localCoinsPositions[UnityEngine.Random.Range(0, localCoinsPositions.Count)];
 
-        GameObject coin        = (GameObject)Instantiate(coinPrefab, coinPosition.transform.position, Quaternion.identity);
+        GameObject coin        = Instantiate(coinPrefab, coinPosition.transform.position, Quaternion.identity);
         // The coin is parented to its spot so it moves, mirrors and disables with the tile.
         coin.transform.parent  = coinPosition;
         coin.transform.localPosition = Vector3.zero;
@@ -271,7 +271,7 @@ public class Tile : MonoBehaviour
         Transform crosserPosition = localCrosserPositions[UnityEngine.Random.Range(0, localCrosserPositions.Count)];
         GameObject crosserPrefab = crossersPerCar[UnityEngine.Random.Range(0, crossersPerCar.Count)];
 
-        GameObject crosser       = (GameObject)Instantiate(crosserPrefab, crosserPosition.position, Quaternion.identity);
+        GameObject crosser       = Instantiate(crosserPrefab, crosserPosition.position, Quaternion.identity);
         crosser.transform.parent = crosserPosition;
         crosser.transform.localPosition = Vector3.zero;
         // The crosser is placed at the spot and then unparented, so it moves in world space. It

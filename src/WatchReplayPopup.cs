@@ -83,9 +83,7 @@ public class WatchReplayPopup : BasePopup
 
     public void OnClickShare()
     {
-        string imagePath = string.Empty; 
-
-        imagePath = Application.persistentDataPath + "/" + "DefaultScoreShareImage" + ".png";
+        string imagePath = Application.persistentDataPath + "/" + "DefaultScoreShareImage" + ".png";
 
         // Both share paths overwrite the same file each time; the cast requires the thumbnail
         // texture to be a Texture2D, not a RenderTexture.
@@ -105,9 +103,7 @@ public class WatchReplayPopup : BasePopup
 
     public void OnClickWhatsappShare()
     {
-        string imagePath = string.Empty; 
-
-        imagePath = Application.persistentDataPath + "/" + "DefaultScoreShareImage" + ".png";
+        string imagePath = Application.persistentDataPath + "/" + "DefaultScoreShareImage" + ".png";
 
         File.WriteAllBytes(imagePath, ((Texture2D)thumbnail.material.mainTexture).EncodeToPNG()); 
 

@@ -26,7 +26,7 @@ namespace LanteNo{
 		private void Discharge(ref BaseGameEntity pReceiver, Telegram msg)
 		{
 			// The handled result is ignored; an unhandled message is simply dropped.
-			if (!pReceiver.HandleMessage(msg)){}
+			pReceiver.HandleMessage(msg);
 		}
 
 		/// <summary>
@@ -67,9 +67,8 @@ namespace LanteNo{
 			else
 			{
 				// If there is delay. Record it in the queue.
-				double currentTime = Time.time;
 				// Game time in seconds, e.g. sent at 10.0 with delay 1.5, due at 11.5.
-				telegram.DispatchTime = currentTime + delay;
+				telegram.DispatchTime = Time.time + delay;
 
 				priorityQ.Add(telegram);
 			}
@@ -104,8 +103,7 @@ namespace LanteNo{
 			else
 			{
 				// If there is delay. Record it in the queue.
-				double currentTime = Time.time;
-				telegram.DispatchTime = currentTime + delay;
+				telegram.DispatchTime = Time.time + delay;
 
 				priorityQ.Add(telegram);
 			}
