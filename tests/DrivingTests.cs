@@ -5,7 +5,7 @@ using RacingGameKit.RGKCar;
 using UnityEngine;
 using Xunit;
 
-public class J3_Steer : GameTest
+public class SteerTests : GameTest
 {
 	[Fact]
 	public void KeysAndHoldsSteerWithinTheRoadAndReturnSwitchesTheCamera()
@@ -46,7 +46,7 @@ public class J3_Steer : GameTest
 	}
 }
 
-public class J4_DistanceAndSpeedCap : GameTest
+public class DistanceAndSpeedCapTests : GameTest
 {
 	[Fact]
 	public void DistanceIsZOverTenAndTheCapRampsFrom80To100()
@@ -65,7 +65,7 @@ public class J4_DistanceAndSpeedCap : GameTest
 	}
 }
 
-public class J5_RoadStreaming : GameTest
+public class RoadStreamingTests : GameTest
 {
 	[Fact]
 	public void RoadAndWaterStayAroundTheCar()
@@ -102,7 +102,7 @@ public class J5_RoadStreaming : GameTest
 	}
 }
 
-public class J6_TileCounter : GameTest
+public class TileCounterTests : GameTest
 {
 	static void MarkTutorialTiles(bool tutorial)
 	{
@@ -131,7 +131,7 @@ public class J6_TileCounter : GameTest
 	}
 }
 
-public class J12_ConfettiPosts : GameTest
+public class ConfettiPostsTests : GameTest
 {
 	[Fact]
 	public void PassingAPostPlaysScoreConfettiOrRecordConfettiAboveTheHiScore()

@@ -4,7 +4,7 @@ using RacingGameKit.RGKCar;
 using UnityEngine;
 using Xunit;
 
-public class J21_Tutorial : GameTest
+public class TutorialTests : GameTest
 {
 	[Fact]
 	public void EachTapShowsTheNextImageAndTheLastEndsTutorialMode()
@@ -22,9 +22,9 @@ public class J21_Tutorial : GameTest
 	}
 }
 
-public class J22_Minigame : GameTest
+public class MinigameTests : GameTest
 {
-	public J22_Minigame() : base("minigame") { }
+	public MinigameTests() : base("minigame") { }
 
 	[Theory]
 	[InlineData(33, 1f, 0.92f, 169.57f)]
@@ -52,7 +52,7 @@ public class J22_Minigame : GameTest
 	}
 }
 
-public class J23_LanteNo
+public class LanteNoTests
 {
 	[Fact]
 	public void TheExampleRegistersChangesStatesAndDeliversEveryKindOfMessage()
@@ -115,7 +115,7 @@ public class J23_LanteNo
 	}
 }
 
-public class J24_Parts : GameTest
+public class PartsTests : GameTest
 {
 	[Fact]
 	public void GarageItemShaderByStateAndFocusScale()

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class J13_Pause : GameTest
+public class PauseTests : GameTest
 {
 	void CountdownResumes()
 	{
@@ -45,7 +45,7 @@ public class J13_Pause : GameTest
 	}
 }
 
-public class J15_RateMe : GameTest
+public class RateMeTests : GameTest
 {
 	[Fact]
 	public void StarsYesNoAndNever()
@@ -77,7 +77,7 @@ public class J15_RateMe : GameTest
 	}
 }
 
-public class J16_MessagePopup : GameTest
+public class MessagePopupTests : GameTest
 {
 	[Fact]
 	public void OneAndTwoButtonsRunTheirCallbacksAndStack()
@@ -106,7 +106,7 @@ public class J16_MessagePopup : GameTest
 	}
 }
 
-public class J17_Languages : GameTest
+public class LanguagesTests : GameTest
 {
 	[Fact]
 	public void PortugueseAndEnglishSwitchTheTexts()

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class J14_PrizeMachine : GameTest
+public class PrizeMachineTests : GameTest
 {
 	protected override void Prepare() { PlayerPrefs.SetInt(GameConstants.COINS_SAVE_NAME, 250); }
 
@@ -64,7 +64,7 @@ public class J14_PrizeMachine : GameTest
 	}
 }
 
-public class J18_Replay : GameTest
+public class ReplayTests : GameTest
 {
 	[Fact]
 	public void TheRunsScreenshotIsSharedAsAPngWithTheDistance()
@@ -91,7 +91,7 @@ public class J18_Replay : GameTest
 	}
 }
 
-public class J19_Gift : GameTest
+public class GiftTests : GameTest
 {
 	[Fact]
 	public void ADoorGivesItsPrizeAndContinueCallsBack()
@@ -114,7 +114,7 @@ public class J19_Gift : GameTest
 	}
 }
 
-public class J20_Reminders : GameTest
+public class RemindersTests : GameTest
 {
 	[Fact]
 	public void PauseAndQuitScheduleRemindersFromTheNextPrizeTimeAndResumeCancelsThem()

@@ -5,7 +5,7 @@ using RacingGameKit.RGKCar;
 using UnityEngine;
 using Xunit;
 
-public class J7_Coins : GameTest
+public class CoinsTests : GameTest
 {
 	[Fact]
 	public void ATouchedCoinIsSavedCountedAndGone()
@@ -24,7 +24,7 @@ public class J7_Coins : GameTest
 	}
 }
 
-public class J8_Crossers : GameTest
+public class CrossersTests : GameTest
 {
 	protected override void Prepare() { PlayerPrefs.SetInt(GameConstants.LAST_PLAYED_CAR_SAVE_NAME, 2); }
 
@@ -83,7 +83,7 @@ public class J8_Crossers : GameTest
 	}
 }
 
-public class J9_Crash : GameTest
+public class CrashTests : GameTest
 {
 	[Fact]
 	public void AnObstacleHitSmokesExplodesTakesAScreenshotAndEndsTheRun()
@@ -129,7 +129,7 @@ public class J9_Crash : GameTest
 	}
 }
 
-public class J10_Water : GameTest
+public class WaterTests : GameTest
 {
 	[Fact]
 	public void FallingIntoTheWaterSplashesStopsTheCameraAndEndsTheRun()
@@ -159,7 +159,7 @@ public class J10_Water : GameTest
 	}
 }
 
-public class J11_EndOfRun : GameTest
+public class EndOfRunTests : GameTest
 {
 	protected override void Prepare() { PlayerPrefs.SetInt(GameConstants.SCORE_SAVE_NAME, 5); }
 

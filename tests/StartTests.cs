@@ -3,7 +3,7 @@ using RacingGameKit.RGKCar;
 using UnityEngine;
 using Xunit;
 
-public class J1_Start : GameTest
+public class StartTests : GameTest
 {
 	protected override void Prepare()
 	{
@@ -27,7 +27,7 @@ public class J1_Start : GameTest
 	}
 }
 
-public class J2_StartRun : GameTest
+public class StartRunTests : GameTest
 {
 	protected override void Prepare() { PlayerPrefs.SetInt(GameConstants.LAST_PLAYED_CAR_SAVE_NAME, 1); }
 
